@@ -765,6 +765,7 @@ namespace VelvaRix
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "QuateTor";
             this.Load += new EventHandler(this.Form1_Load);
+            this.FormClosing += new FormClosingEventHandler(this.Form1_FormClosing);
             ((ISupportInitialize)(this.pictureBox1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
