@@ -3,7 +3,7 @@
 127.0.0.1:5555, where Debian's adb server finds it as emulator-5554, and answers the shell
 commands that QuateTor sends from a JSON state file (stubs/phone.json is an example), which it
 reads before and writes after each command. Usage: phone.py STATE.json"""
-import json, re, socket, struct, sys, threading, zlib
+import json, socket, struct, sys, threading, zlib
 
 STATE = sys.argv[1]
 CNXN, OPEN, OKAY, WRTE, CLSE = (struct.unpack('<I', c)[0] for c in (b'CNXN', b'OPEN', b'OKAY', b'WRTE', b'CLSE'))
@@ -105,7 +105,8 @@ def recv(conn):
 
 def serve(conn):
     """One adb server connection: CNXN, then each OPEN of shell:CMD runs CMD and streams its output."""
-    s = json.load(open(STATE))
+    with open(STATE) as f:
+        s = json.load(f)
     banner = 'device::ro.product.name=%s;ro.product.model=%s;ro.product.device=%s;features=cmd' % (
         s['name'], s['model'], s['device'])
     streams, next_id = {}, 1
