@@ -90,20 +90,24 @@ namespace VelvaRix
             catch (Exception er)
             {
                 LogHelper.writeOutput("Exception while checking for connected phones: " + er);
+                connectedPhones.Clear();
             }
 
             try
             {
-                foreach (DeviceData i in connectedPhones)
+                myComboDevices.Invoke((MethodInvoker)delegate
                 {
-                    myComboDevices.Items.Add((DeviceData)i);
-                }
+                    foreach (DeviceData i in connectedPhones)
+                    {
+                        myComboDevices.Items.Add((DeviceData)i);
+                    }
+                });
                 // The handler is attached only after the combo box is filled, so adding items does
                 // not start an account query. clearOldValues(1) detaches it on refresh, which
                 // keeps it from being attached twice.
                 myComboDevices.SelectedIndexChanged += new EventHandler(deviceList_SelectionChangeCommitted);
-                // This method runs on the phoneDetector worker thread, so the label is updated
-                // through Invoke.
+                // This method runs on the phoneDetector worker thread, so the combo box and the label
+                // are updated through Invoke.
                 myLabel.Invoke((MethodInvoker)delegate
                 {
                     myLabel.Text = "Ready!";
@@ -158,6 +162,7 @@ namespace VelvaRix
         {
             btn_ActivateDevAdmin.Enabled = true;
             btn_checkacc.Enabled = true;
+            btn_refreshDevices.Enabled = true;
         }
 
         private void disableButtons()
@@ -169,8 +174,8 @@ namespace VelvaRix
 
         private void btn_ActivateDevAdmin_Click(object sender, EventArgs e)
         {
-            // The buttons are turned off during activation. Early returns that go through
-            // enableButtons turn them back on. Refresh is not turned back on in this method.
+            // The buttons are turned off during activation. Early returns go through
+            // enableButtons to turn them back on; after activation only Refresh is turned back on.
             disableButtons();
 
             if (deviceList.Items.Count == 0)
@@ -181,9 +186,8 @@ namespace VelvaRix
                 return;
             }
 
-            // This matches only a list entry that is exactly "com.google", not the "type -> name"
-            // entries built in displayAccountsList.
-            if (listBox1.Items.Contains("com.google"))
+            // displayAccountsList lists each account as "type -> name".
+            if (listBox1.Items.Cast<string>().Any(i => i.StartsWith("com.google -> ")))
             {
                 LogHelper.writeOutput("We have google account!");
                 LogHelper.changeStatus("Please remove the Google account manually!");
@@ -202,20 +206,21 @@ namespace VelvaRix
             LogHelper.writeOutput("Not Samsung! Continue...");
             string mdm_detected = AdbHelper.installedPackage();
 
-            // The version check runs before the "error"/empty check below. Any code under 19 stops
-            // activation without turning the buttons back on.
+            if (mdm_detected.ToLower().Equals("error") || mdm_detected.ToLower().Equals(""))
+            {
+                LogHelper.writeOutput("Error while detecting installed MDM, or no MDM installed!");
+                LogHelper.changeStatus("Error while detecting installed version!");
+                enableButtons();
+                return;
+            }
+
+            // Any code under 19 stops activation.
             int apkVersion = AdbHelper.getApkVersionCode(mdm_detected);
             if (apkVersion < 19)
             {
                 LogHelper.writeOutput("Old apk detected! Update required!");
                 LogHelper.changeStatus("Please click on help to update the filter version on your phone!");
-                return;
-            }
-
-            if (mdm_detected.ToLower().Equals("error") || mdm_detected.ToLower().Equals(""))
-            {
-                LogHelper.writeOutput("Error while detecting installed MDM, or no MDM installed!");
-                LogHelper.changeStatus("Error while detecting installed version!");
+                enableButtons();
                 return;
             }
 
@@ -250,7 +255,7 @@ namespace VelvaRix
                     LogHelper.changeStatus("Please wait while apps are being temporarily disabled...");
 
                     // Disabling is tried first. Uninstalling is offered only if disabling fails
-                    // and AdbHelper.uninstallNeeded is set. If uninstalling fails, the apps are
+                    // and AdbHelper.uninstallNeeded is set. If activation stops here, the apps are
                     // enabled again before returning.
                     if (AdbHelper.manageApps("disable"))
                     {
@@ -275,21 +280,26 @@ namespace VelvaRix
                                 {
                                     LogHelper.writeOutput("Uninstall failed horibly! You Google and your bloody software :)");
                                     AdbHelper.manageApps("enable");
+                                    enableButtons();
                                     return;
                                 }
                             }
                             else
                             {
                                 LogHelper.writeOutput("User does not want uninstall! Reverting changes if any...");
+                                AdbHelper.manageApps("enable");
+                                enableButtons();
                                 return;
                             }
                         }
                         else
                         {
-                            // If disabling fails and uninstalling is not an option, the log is
-                            // sent and activation stops.
+                            // If disabling fails and uninstalling is not an option, the apps are
+                            // enabled again, the log is sent and activation stops.
                             LogHelper.writeOutput("Unknown error occured! Sending logs... ");
+                            AdbHelper.manageApps("enable");
                             LogHelper.sendLogFile();
+                            enableButtons();
                             return;
                         }
                     }
@@ -301,6 +311,7 @@ namespace VelvaRix
 
                     LogHelper.writeOutput("User does not want apps to be disabled!");
                     LogHelper.changeStatus("Activation canceled!");
+                    enableButtons();
                     return;
                 }
             }
@@ -311,6 +322,7 @@ namespace VelvaRix
             {
                 LogHelper.writeOutput("No device selected from the list!");
                 LogHelper.changeStatus("No device selected!");
+                enableButtons();
                 return;
             }
 
@@ -329,6 +341,7 @@ namespace VelvaRix
 
             //Proceed to activate
             AdbHelper.activateOwner(mdm_detected);
+            btn_refreshDevices.Enabled = true;
 
         }
 

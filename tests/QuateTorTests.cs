@@ -48,6 +48,7 @@ namespace VelvaRix.Tests
         string Status => QuateTor.myLabel.Text;
         ComboBox Devices => Get<ComboBox>("deviceList");
         List<string> Accounts => Get<ListBox>("listBox1").Items.Cast<string>().ToList();
+        bool ButtonsEnabled => new[] { "btn_ActivateDevAdmin", "btn_checkacc", "btn_refreshDevices" }.All(b => Get<Button>(b).Enabled);
 
         void Start()
         {
@@ -62,23 +63,29 @@ namespace VelvaRix.Tests
             Devices.SelectedIndex = 0;
         }
 
-        // Answers Yes to each Yes/No prompt that opens while the returned timer runs.
-        static System.Windows.Forms.Timer AnswerYes()
+        // Answers the Yes/No prompts that open while the returned timer runs, in turn, with the given buttons,
+        // and any prompt after those with No.
+        static System.Windows.Forms.Timer Answer(string[] buttons)
         {
+            Queue<string> next = new Queue<string>(buttons);
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().ToList())
-                    foreach (Button yes in dialog.Controls.OfType<Button>().Where(b => b.Text == "Yes"))
-                        yes.PerformClick();
+                Button button = Application.OpenForms.Cast<Form>().ToList().SelectMany(f => f.Controls.OfType<Button>())
+                    .FirstOrDefault(b => b.Text == (next.Count > 0 ? next.Peek() : "No"));
+                if (button == null)
+                    return;
+                if (next.Count > 0)
+                    next.Dequeue();
+                button.PerformClick();
             };
             timer.Start();
             return timer;
         }
 
-        void Activate(bool answerYes = true)
+        void Activate(params string[] answers)
         {
-            using (answerYes ? AnswerYes() : null)
+            using (Answer(answers))
                 Get<Button>("btn_ActivateDevAdmin").PerformClick();
         }
 
@@ -115,11 +122,11 @@ namespace VelvaRix.Tests
         {
             Phone();
             ChoosePhone();
-            Assert.Equal(new[] { "com.google -> tech.user@gmail.com", "com.whatsapp -> tech.user" }, Accounts.OrderBy(a => a));
+            Assert.Equal(new[] { "com.whatsapp -> tech.user", "org.telegram.messenger -> Tech User" }, Accounts.OrderBy(a => a));
             Phone("tech.user", "other.user");
             Get<Button>("btn_checkacc").PerformClick();
             Assert.Contains("com.whatsapp -> other.user", Accounts);
-            Phone("\"com.whatsapp\"}", "\"com.gone\"}", "\"com.google.android.gms\"}", "\"com.gone\"}");
+            Phone("\"com.whatsapp\"}", "\"com.gone\"}", "\"org.telegram.messenger\"}", "\"com.gone\"}");
             Get<Button>("btn_checkacc").PerformClick();
             Assert.Contains("No account on the device!", Accounts);
         }
@@ -129,23 +136,33 @@ namespace VelvaRix.Tests
         {
             Phone();
             ChoosePhone();
-            Activate();
+            Activate("Yes");
             string state = File.ReadAllText(State);
             Assert.Contains("\"owner\": \"com.obbevia.filter/com.obbevia.filter.AdminReceiver\"", state);
             Assert.Contains("\"disabled\": []", state);
             Assert.StartsWith("Success: Device owner set", Status);
+            Assert.True(Get<Button>("btn_refreshDevices").Enabled);
         }
 
         [Fact]
-        public void ActivateStopsOnSamsungOrAnOldFilterApp()
+        public void ActivateStopsOnAGoogleAccountSamsungAnOldFilterAppOrACancel()
         {
-            Phone("Google", "samsung");
+            Phone("\"accounts\": [", "\"accounts\": [{\"name\": \"tech.user@gmail.com\", \"type\": \"com.google\", \"package\": \"com.google.android.gms\"},");
             ChoosePhone();
-            Activate(false);
+            Activate();
+            Assert.Equal("Please remove the Google account manually!", Status);
+            Phone("Google", "samsung");
+            Get<Button>("btn_checkacc").PerformClick();
+            Activate();
             Assert.Equal("Activation not needed on Samsung devices!", Status);
             Phone("\"versionCode\": 25", "\"versionCode\": 18");
-            Activate(false);
+            Activate();
             Assert.Equal("Please click on help to update the filter version on your phone!", Status);
+            Assert.True(ButtonsEnabled);
+            Phone();
+            Activate("No");
+            Assert.Equal("Activation canceled!", Status);
+            Assert.True(ButtonsEnabled);
             Assert.DoesNotContain("\"owner\": \"com", File.ReadAllText(State));
         }
 
@@ -154,7 +171,10 @@ namespace VelvaRix.Tests
         {
             Phone("{\"versionCode\": 452209}", "{\"versionCode\": 452209, \"refuses\": [\"disable-user\"]}");
             ChoosePhone();
-            Activate();
+            // No to the uninstall prompt enables the disabled apps again.
+            Activate("Yes", "No");
+            Assert.Contains("\"disabled\": []", File.ReadAllText(State));
+            Activate("Yes", "Yes");
             string state = File.ReadAllText(State);
             Assert.DoesNotContain("com.whatsapp", state);
             Assert.Contains("\"owner\": \"com.obbevia.filter/com.obbevia.filter.AdminReceiver\"", state);
