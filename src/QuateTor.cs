@@ -99,7 +99,7 @@ namespace VelvaRix
                 {
                     foreach (DeviceData i in connectedPhones)
                     {
-                        myComboDevices.Items.Add((DeviceData)i);
+                        myComboDevices.Items.Add(i);
                     }
                 });
                 // The handler is attached only after the combo box is filled, so adding items does
