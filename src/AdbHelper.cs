@@ -8,7 +8,7 @@ using SharpAdbClient;
 namespace VelvaRix
 {
     /// <summary>
-    /// The phone jobs, run on the phone chosen in the device list through the adb server.
+    /// Runs the ADB commands on the phone chosen in the device list, through the adb server.
     /// </summary>
     public static class AdbHelper
     {
